@@ -40,7 +40,7 @@ public class ObjDrawLine : MonoBehaviour
 
     void Update()
     {
-        
+        DistanceForObj();
     }
 
     public void SetObjForGjd(GameObject checkedObj,float dis)
@@ -79,6 +79,10 @@ public class ObjDrawLine : MonoBehaviour
                 }
             }
         }
+
+        // The claimed markers link to the gateway, and their top lines to its top line.
+        GJJDNeteLine(objL, checkedObj);
+        GJJDNeteLine(objLTop, checkedObj.transform.GetChild(0).gameObject);
     }
 
     public void GJJDNeteLine(List<GameObject> objLS, GameObject obj)
@@ -216,6 +220,10 @@ public class ObjDrawLine : MonoBehaviour
         // both.
         objList.Add(objClone);
         topObjList.Add(objToplineObj);
+
+        // Relinking makes the previous last marker target the new one.
+        InitNeteLine(objList);
+        InitNeteLine(topObjList);
     }
 
     //删除所有克隆对象

@@ -659,7 +659,7 @@ public class UIMenu : MonoBehaviour
             {
                 for (int j = 0; j < CGQXZList.Count; j++)
                 {
-                    CGQText.text += cgqArry[j] + "、";
+                    CGQText.text += cgqArry[CGQXZList[j]] + "、";
                 }
                 isCloneHJMXText = false;
             }
