@@ -212,7 +212,7 @@ namespace UnityEngine
         public static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Object> doomed = new List<Object>();
 
-        public static IEnumerable<GameObject> Active() => roots.ToList().SelectMany(g => g.Tree(true));
+        internal static IEnumerable<GameObject> Active() => roots.ToList().SelectMany(g => g.Tree(true));
 
         public static void Frame()
         {

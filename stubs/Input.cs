@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Delete, Escape, UpArrow, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { Delete, Escape, UpArrow, DownArrow, RightArrow, LeftArrow }
 
     public static class Input
     {
