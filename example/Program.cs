@@ -156,7 +156,8 @@ public static class Host
         foreach (string part in parts.Skip(1))
         {
             if (t is null) return null;
-            t = !part.StartsWith("#") ? t.Find(part) : int.Parse(part.Substring(1)) < t.childCount ? t.GetChild(int.Parse(part.Substring(1))) : null;
+            if (!part.StartsWith("#")) t = t.Find(part);
+            else t = int.Parse(part.Substring(1)) is int n && n < t.childCount ? t.GetChild(n) : null;
         }
         return t?.gameObject;
     }
