@@ -41,15 +41,18 @@ public class Load : MonoBehaviour
 
     }
 
+    private string lastName;                                                                     // 上一帧的用户名
+
     // Update is called once per frame
     void Update()
     {
-        if (PlayerPrefs.HasKey(inputName.text.Trim()))                                             // 如果密码有储存此用户名
+        if (inputName.text.Trim() != lastName && PlayerPrefs.HasKey(inputName.text.Trim()))        // 用户名刚改成有储存密码的用户名
         {
             inputPassword.text = PlayerPrefs.GetString(inputName.text.Trim());                    // 直接获取储存密码
             remPasswd.isOn = true;                                                                // 记住密码开关打开
 
         }
+        lastName = inputName.text.Trim();
 
     }
     void StartLoad()

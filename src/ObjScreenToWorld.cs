@@ -88,12 +88,12 @@ public class ObjScreenToWorld : MonoBehaviour
                     }
                     MapResponse.Instance.RayInMainCamToTerrain(hit);
                     print(UIMenu.Instance.isHJMXState);
-                    // In this state the hit object's name must be an integer string, or int.Parse
-                    // throws.
-                    if (UIMenu.Instance.isHJMXState)
+                    // In this state only a hit whose name is an integer string (a sensor's number)
+                    // opens its panel.
+                    if (UIMenu.Instance.isHJMXState && int.TryParse(hit.transform.name, out int index))
                     {
                         //开启右侧面板
-                        UIMenu.Instance.ShowHJMXXXUI(int.Parse(hit.transform.name));
+                        UIMenu.Instance.ShowHJMXXXUI(index);
                     }
                 }
             }

@@ -270,6 +270,8 @@ public class UIMenu : MonoBehaviour
         drop.captionText.text = names[0];
 
 
+        // The tab may be turned on again, so the handler from the last time is taken off first.
+        drop.onValueChanged.RemoveAllListeners();
         switch (indexFuc)
         {
             case 0:
@@ -435,7 +437,7 @@ public class UIMenu : MonoBehaviour
                 break;
         }
 
-        // Lets the next SetSYBG append the sensor list once after a passing submit.
+        // Lets the next SetSYBG write the sensor list once after a passing submit.
         isCloneHJMXText = isSuc;
         ShowSucItem(isSuc);
     }
@@ -657,6 +659,7 @@ public class UIMenu : MonoBehaviour
 
             if (isCloneHJMXText)
             {
+                CGQText.text = "";
                 for (int j = 0; j < CGQXZList.Count; j++)
                 {
                     CGQText.text += cgqArry[CGQXZList[j]] + "、";

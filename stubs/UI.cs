@@ -22,6 +22,7 @@ namespace UnityEngine.Events
     {
         UnityAction<T0> calls;
         public void AddListener(UnityAction<T0> call) => calls += call;
+        public void RemoveAllListeners() => calls = null;
         public void Invoke(T0 arg0) => calls?.Invoke(arg0);
     }
 }

@@ -53,6 +53,9 @@ public class MenuTests : SceneTest
             "type Canvas/LoadPanel/inputName admin");
         Assert.Equal("123", Get<InputField>("Canvas/LoadPanel/inputPassword").text);
         Assert.True(Get<Toggle>("Canvas/LoadPanel/remPasswd").isOn);
+        Run("type Canvas/LoadPanel/inputPassword 999", "toggle Canvas/LoadPanel/remPasswd off", "wait 1");
+        Assert.Equal("999", Get<InputField>("Canvas/LoadPanel/inputPassword").text);
+        Assert.False(Get<Toggle>("Canvas/LoadPanel/remPasswd").isOn);
     }
 
     [Fact]
