@@ -4,11 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The login and the main menu's choices: J1 to J9, J22, J23 and J25.</summary>
+/// <summary>The login, the main menu's choices, the narration, quitting and the display model.</summary>
 public class MenuTests : SceneTest
 {
     [Fact]
-    public void J1_StartAndBtnLoadUIShowTheLogin()
+    public void StartAndBtnLoadUIShowTheLogin()
     {
         Run("click Canvas/LoadMenu/BtnStart");
         Assert.True(Active("Canvas/LoadMenu") && Active("Canvas/LoadPanel"));
@@ -21,7 +21,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J2_AccountLoginEntersTheMainMenu()
+    public void AccountLoginEntersTheMainMenu()
     {
         Login();
         Assert.True(Active("Canvas/MainMenu"));
@@ -31,7 +31,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J2_WrongPasswordStaysOnTheLogin()
+    public void WrongPasswordStaysOnTheLogin()
     {
         Run("click Canvas/LoadMenu/BtnStart", "type Canvas/LoadPanel/inputName admin",
             "type Canvas/LoadPanel/inputPassword 124", "click Canvas/LoadPanel/BtnLoad");
@@ -41,7 +41,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J3_RememberedPasswordIsFilledIn()
+    public void RememberedPasswordIsFilledIn()
     {
         Login();
         Assert.False(PlayerPrefs.HasKey("admin"));
@@ -59,7 +59,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J4_GuestAndExpertEntry()
+    public void GuestAndExpertEntry()
     {
         Run("click Canvas/LoadMenu/BtnYKLoad");
         Assert.True(Active("Canvas/MainMenu"));
@@ -70,7 +70,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J5_CancelHidesAndEmptiesTheLogin()
+    public void CancelHidesAndEmptiesTheLogin()
     {
         Run("click Canvas/LoadMenu/BtnStart", "type Canvas/LoadPanel/inputName someone", "type Canvas/LoadPanel/inputPassword 1",
             "toggle Canvas/LoadPanel/remPasswd on", "click Canvas/LoadPanel/BtnCancel");
@@ -81,7 +81,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J6_InstructionsOpenTheAddress()
+    public void InstructionsOpenTheAddress()
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
@@ -92,7 +92,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J7_SensorTypeShowsItsDisplayModel()
+    public void SensorTypeShowsItsDisplayModel()
     {
         Run("toggle " + M + "CGQItem/Togs/Tog1 on");
         Dropdown drop = Get<Dropdown>(M + "CGQItem/CGQXX/Dropdown");
@@ -108,7 +108,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J8_SpacingIsChosen()
+    public void SpacingIsChosen()
     {
         Run("toggle " + M + "CGQItem/Togs/Tog2 on", "choose " + M + "CGQItem/CGQJJ/Dropdown 3");
         Assert.Equal(5, Get<Dropdown>(M + "CGQItem/CGQJJ/Dropdown").options.Count);
@@ -116,7 +116,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J9_PlannedCountIsShownAndEmptyIsZero()
+    public void PlannedCountIsShownAndEmptyIsZero()
     {
         Run("type " + M + "CGQItem/TXSL/InputField 42", "toggle " + M + "CGQItem/Togs/Tog4 on");
         Assert.Equal("待布点位：42", Get<Text>(M + "PointCount").text);
@@ -126,7 +126,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J22_NarrationPlaysAtStart()
+    public void NarrationPlaysAtStart()
     {
         AudioSource audio = Get<AudioSource>("MainObj");
         Assert.True(audio.isPlaying);
@@ -134,14 +134,14 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J23_EscapeQuits()
+    public void EscapeQuits()
     {
         Assert.True(Host.Run("wait 1"));
         Assert.False(Host.Run("key Escape"));
     }
 
     [Fact]
-    public void J25_DisplayModelTurns20DegreesASecond()
+    public void DisplayModelTurns20DegreesASecond()
     {
         Run("toggle " + M + "CGQItem/Togs/Tog1 on", "choose " + M + "CGQItem/CGQXX/Dropdown 1", "wait 49");
         Assert.Equal(20, Host.Find("Models/xiaoshebei_Show/CGQ0").transform.localEulerAngles.y, 3);

@@ -4,13 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Placing, network, monitoring and report: J10 to J21, J24 and J26.</summary>
+/// <summary>Placing, selecting, the door, the checks, the network, monitoring, the report and the camera.</summary>
 public class PlacingTests : SceneTest
 {
     static LineWave Wave(string path) => Get<LineWave>(path);
 
     [Fact]
-    public void J10_PlacedSensorsAreNumberedLinkedAndLabelledInWholeMetres()
+    public void PlacedSensorsAreNumberedLinkedAndLabelledInWholeMetres()
     {
         Run("type " + M + "CGQItem/TXSL/InputField 5");
         Place((100, 100), (110, 117));
@@ -24,7 +24,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J10_TapsPlaceOnlyOnTheTerrainWhileCloning()
+    public void TapsPlaceOnlyOnTheTerrainWhileCloning()
     {
         Run("tap 100 100");
         Assert.Null(Host.Find("0"));
@@ -35,7 +35,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J11_MapClickMovesTargetAndPlacesWhileCloning()
+    public void MapClickMovesTargetAndPlacesWhileCloning()
     {
         Run("click Canvas/Map 40 -20");
         Assert.Equal(new Vector3(350, 15, 200), Host.Find("Target").transform.position);
@@ -46,7 +46,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J12_SelectedSensorIsHighlightedAndDeleted()
+    public void SelectedSensorIsHighlightedAndDeleted()
     {
         Place((100, 100), (130, 100), (200, 100));
         Run("tap 130 100");
@@ -65,7 +65,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J12_J13_DoorIsHighlightedRedOpensClosesAndIsNeverDeleted()
+    public void DoorIsHighlightedRedOpensClosesAndIsNeverDeleted()
     {
         Place((100, 100));
         Run("tap 260 250", "wait 1");
@@ -91,7 +91,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J14_SubmitNeedsTheMinimumCountAndChecklist()
+    public void SubmitNeedsTheMinimumCountAndChecklist()
     {
         PlaceTwelveAt100m();
         Run("toggle " + M + "CGQTogs/6 off", "click " + M + "CGQItem/BtnSub");
@@ -104,7 +104,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J15_ChecklistAddsRemovesAndClears()
+    public void ChecklistAddsRemovesAndClears()
     {
         Run("toggle " + M + "CGQTogs/3 on", "toggle " + M + "CGQTogs/0 on", "toggle " + M + "CGQTogs/3 off", "toggle " + M + "CGQTogs/5 on");
         Assert.Equal(new[] { 0, 5 }, Get<UIMenu>("MainObj").CGQXZList);
@@ -115,7 +115,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J16_ResetRemovesEverything()
+    public void ResetRemovesEverything()
     {
         Run("toggle " + M + "CGQItem/Togs/Tog1 on", "choose " + M + "CGQItem/CGQXX/Dropdown 1", "type " + M + "CGQItem/TXSL/InputField 5");
         Place((100, 100), (130, 100));
@@ -129,7 +129,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J17_TopologyChoice()
+    public void TopologyChoice()
     {
         Run("toggle " + M + "TXItem/Tog1 on", "choose " + M + "TXItem/Item1/Dropdown 2", "click " + M + "TXItem/Item4/Yes");
         Assert.True(Active(M + "GGItem/Suc"));
@@ -139,7 +139,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J18_GatewaysClaimNearSensorsAndChainToTheHouse()
+    public void GatewaysClaimNearSensorsAndChainToTheHouse()
     {
         Run("toggle " + M + "CGQItem/Togs/Tog2 on", "choose " + M + "CGQItem/CGQJJ/Dropdown 2");
         Place((100, 100), (130, 100), (200, 100), (300, 300));
@@ -157,7 +157,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J19_MonitoringShowsTheTappedSensorsReadings()
+    public void MonitoringShowsTheTappedSensorsReadings()
     {
         Login();
         Place((100, 100), (130, 100));
@@ -171,7 +171,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J20_J26_PointListRowMovesThePlayer()
+    public void PointListRowMovesThePlayer()
     {
         Login();
         Place((100, 100), (130, 140));
@@ -185,7 +185,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J21_ReportScoresAndNamesTheChosenSensorsAfterAPassingSubmit()
+    public void ReportScoresAndNamesTheChosenSensorsAfterAPassingSubmit()
     {
         Login();
         PlaceTwelveAt100m();
@@ -203,7 +203,7 @@ public class PlacingTests : SceneTest
     }
 
     [Fact]
-    public void J24_ArrowsMoveTheCameraAfterLoginAndTapsFollowIt()
+    public void ArrowsMoveTheCameraAfterLoginAndTapsFollowIt()
     {
         Run("key RightArrow 10");
         Assert.Equal(new Vector3(0, 100, 0), Host.Find("Main Camera").transform.position);
