@@ -35,7 +35,7 @@ public class ObjDrawLine : MonoBehaviour
         matBlue = Resources.Load<Material>("blue");
         matGreen = Resources.Load<Material>("green");
         matRed = Resources.Load<Material>("red");
-        FZ = GameObject.Find("Models/fangziObj").gameObject;
+        FZ = GameObject.Find("Models/fangziObj");
     }
 
     void Update()
@@ -71,7 +71,7 @@ public class ObjDrawLine : MonoBehaviour
                         checkedObj.GetComponent<LineWave>().lengh = 0;
                         // The "LinJu" suffix marks the object as claimed, so the Contains check
                         // skips it on later calls.
-                        coll[i].gameObject.name = checkedObj.gameObject.name + "LinJu";
+                        coll[i].gameObject.name = checkedObj.name + "LinJu";
 
                         objL.Add(coll[i].gameObject);
                         objLTop.Add(coll[i].transform.GetChild(0).gameObject);

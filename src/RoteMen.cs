@@ -17,9 +17,9 @@ public class RoteMen : MonoBehaviour
         if (ObjScreenToWorld.Instance.isRote && ObjScreenToWorld.Instance.ClickNum == 1)
         {
 
-            transform.gameObject.transform.Rotate(0, 0, 120);
+            transform.Rotate(0, 0, 120);
             ObjScreenToWorld.Instance.isRote = false;
-            Destroy(transform.gameObject.GetComponent<RoteMen>());
+            Destroy(GetComponent<RoteMen>());
         }
         //把门转回原来的角度
         if (ObjScreenToWorld.Instance.isRote && ObjScreenToWorld.Instance.ClickNum == 2)
@@ -27,10 +27,10 @@ public class RoteMen : MonoBehaviour
 
             // This undoes the +120 about local z. Resetting ClickNum makes the next click open
             // again.
-            transform.gameObject.transform.Rotate(0, 0, -120);
+            transform.Rotate(0, 0, -120);
             ObjScreenToWorld.Instance.isRote = false;
             ObjScreenToWorld.Instance.ClickNum = 0;
-            Destroy(transform.gameObject.GetComponent<RoteMen>());
+            Destroy(GetComponent<RoteMen>());
         }
     }
 }

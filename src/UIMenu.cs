@@ -216,9 +216,7 @@ public class UIMenu : MonoBehaviour
         isHJMXState = false;
         if (isOn)
         {
-            string myStr = tog.name;
-
-            switch (myStr)
+            switch (tog.name)
             {
                 case "Tog1":
                     SetSYBG ();
@@ -495,9 +493,9 @@ public class UIMenu : MonoBehaviour
 	void ChangeCGQXZTogs()
 	{
 		// Each toggle's name must be an integer; that number is the ID stored in CGQXZList.
-		for (int i = 0; i < CGQTogsItem.transform.childCount; i++)
+		for (int i = 0; i < CGQTogsItem.childCount; i++)
 		{
-			Toggle m_Toggle = CGQTogsItem.transform.GetChild (i).GetComponent<Toggle>();
+			Toggle m_Toggle = CGQTogsItem.GetChild (i).GetComponent<Toggle>();
 			m_Toggle.onValueChanged.AddListener (delegate (bool value) {ToggleValueChangedCGQXZ (m_Toggle,value);});
 		}
 	}
@@ -507,9 +505,7 @@ public class UIMenu : MonoBehaviour
 		if (isOn) 
 		{
 			// The Contains check keeps CGQXZList free of duplicate IDs.
-			bool isAdd = CGQXZList.Contains (int.Parse (tog.name));
-
-			if (!isAdd) 
+			if (!CGQXZList.Contains (int.Parse (tog.name))) 
 			{
 				CGQXZList.Add(int.Parse (tog.name));
 			}
@@ -530,9 +526,9 @@ public class UIMenu : MonoBehaviour
 	{
         // Checks the toggles by sibling position 0, 6 and 7, while SetSYBG checks by name IDs 0, 6
         // and 7. Positions and names must agree. Other toggles do not affect the result.
-        Toggle tog1 = CGQTogsItem.transform.GetChild(0).GetComponent<Toggle>();
-        Toggle tog2 = CGQTogsItem.transform.GetChild(6).GetComponent<Toggle>();
-        Toggle tog3 = CGQTogsItem.transform.GetChild(7).GetComponent<Toggle>();
+        Toggle tog1 = CGQTogsItem.GetChild(0).GetComponent<Toggle>();
+        Toggle tog2 = CGQTogsItem.GetChild(6).GetComponent<Toggle>();
+        Toggle tog3 = CGQTogsItem.GetChild(7).GetComponent<Toggle>();
 
         if (tog1.isOn && tog2.isOn && tog3.isOn)
         {
@@ -544,7 +540,7 @@ public class UIMenu : MonoBehaviour
 	public void CloseALLCGQXZTogs()
 	{
 		for (int i = 0; i < CGQTogsItem.childCount; i++) {
-			CGQTogsItem.transform.GetChild (i).GetComponent<Toggle> ().isOn = false;
+			CGQTogsItem.GetChild (i).GetComponent<Toggle> ().isOn = false;
 		}
 	}
     public void ShowHJMXXXUI(int index)
@@ -689,8 +685,6 @@ public class UIMenu : MonoBehaviour
     {
         // Remaining points are planned minus placed, and the result is negative once more are
         // placed. For example, 42 planned and 30 placed shows 12.
-        int tmp = CGQCount - MapResponse.Instance.CloneCount;
-            
-        pointCountText.text = "待布点位：" + tmp;
+        pointCountText.text = "待布点位：" + (CGQCount - MapResponse.Instance.CloneCount);
     }
 }
