@@ -130,16 +130,16 @@ public class ObjDrawLine : MonoBehaviour
         {
             for (int i = 0; i < objLS.Count; i++)
             {
-                LineWave lw1 = objLS[i].GetComponent<LineWave>();
+                LineWave lw = objLS[i].GetComponent<LineWave>();
                 // Each entry targets the next one. The last gets null so the chain ends there
                 // instead of wrapping round.
                 if (objLS.Count != i + 1)
                 {
-                    lw1.targetOptional = objLS[i + 1];
+                    lw.targetOptional = objLS[i + 1];
                 }
                 else
                 {
-                    lw1.targetOptional = null;
+                    lw.targetOptional = null;
                 }
 
             }
@@ -173,7 +173,7 @@ public class ObjDrawLine : MonoBehaviour
         {
             for (int i = 0; i < objLS.Count; i++)
             {
-                LineWave lw1 = objLS[i].GetComponent<LineWave>();
+                LineWave lw = objLS[i].GetComponent<LineWave>();
 
                 // The green colour and flare shader mark the nodes of this chain.
                 objLS[i].GetComponent<Renderer>().material.CopyPropertiesFromMaterial(matGreen);
@@ -182,11 +182,11 @@ public class ObjDrawLine : MonoBehaviour
 
                 if (objLS.Count != i + 1)
                 {
-                    lw1.targetOptional = objLS[i + 1];
+                    lw.targetOptional = objLS[i + 1];
                 }
                 else
                 {
-                    lw1.targetOptional = null;                    
+                    lw.targetOptional = null;                    
                 }
             }
         }

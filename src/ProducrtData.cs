@@ -27,9 +27,8 @@ public class ProducrtData : MonoBehaviour
 
     public void SetHJMXData(int index)
     {
-        // The integer max is exclusive, so 0..17 covers every entry. It must track DataStr's
-        // length.
-        int indexS = Random.Range(0, 18);
+        // The integer max is exclusive, so this covers every entry.
+        int indexS = Random.Range(0, DataStr.Length);
         string[] str = DataStr[indexS].Split(',');
         // Generating again for the same index replaces its reading.
         if (Dic_HJMXData.ContainsKey(index))

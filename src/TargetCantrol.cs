@@ -28,11 +28,11 @@ public class TargetCantrol : MonoBehaviour
     }
 
     //相当于设置位置
-    public void Move(Vector3 trans,Vector2 v2)
+    public void Move(Vector3 mapPos,Vector2 mapSize)
     {
-        // Maps map coordinates onto a 500-unit span centred at 250. For example v2.x=1000 and
-        // trans.x=200 give 350. v2 components must be nonzero.
-        pointPos = new Vector3(500 / v2.x * trans.x + 250, OldPos.y+15, 500 / v2.y * trans.y + 250);
+        // Maps map coordinates onto a 500-unit span centred at 250. For example mapSize.x=1000 and
+        // mapPos.x=200 give 350. mapSize components must be nonzero.
+        pointPos = new Vector3(500 / mapSize.x * mapPos.x + 250, OldPos.y+15, 500 / mapSize.y * mapPos.y + 250);
 
         transform.localPosition = pointPos;
         MapResponse.Instance.RayInMainCamToTerrain(transform);
